@@ -115,7 +115,7 @@ public static class Escenas
         avion.transform.position = new Vector3(-8, 3, 0);
         avion.AddComponent<RawImage>().enabled = isSliding;
 
-        Campos(simon, ("botones", botones), ("texto", Texto("Puntuacion", "0")), ("tiempoText", Texto("Tiempo", isTiming ? "01:00" : "")),
+        Campos(simon, ("botones", botones), ("texto", Texto("Puntuacion", "0")), ("tiempoText", Texto("Tiempo", isTiming && !isSliding ? "01:00" : "")),
             ("image", vidas), ("countdown", Texto("Cuenta atras", "Preparados...").gameObject), ("slider", slider), ("avion", avion),
             ("maxDistance", 16f), ("isTiempo", isTiempo), ("isRepetir", isRepetir), ("isVida", isVida), ("isTiming", isTiming), ("isSliding", isSliding));
         Panel(simon);
