@@ -71,7 +71,7 @@ public class Juego
     //Pulsa el boton si se ve y se puede pulsar; el toque ocupa un frame
     string Pulsar(string nombre)
     {
-        Button boton = Reproductor.objetos.FirstOrDefault(o => o.name == nombre && o.activeInHierarchy && o.GetComponent<Button>() != null)?.GetComponent<Button>();
+        Button boton = Reproductor.objetos.Where(o => o.name == nombre && o.activeInHierarchy).Select(o => o.GetComponent<Button>()).FirstOrDefault(b => b != null);
         if (boton == null)
         {
             return "No se ve ningun boton " + nombre;

@@ -42,7 +42,7 @@ namespace UnityEngine
                 }
                 foreach (MonoBehaviour script in Activos<MonoBehaviour>().Where(s => !s.iniciado))
                 {
-                    if (Corre(script) && !script.iniciado)
+                    if (Corre(script))
                     {
                         script.iniciado = nuevos = true;
                         script.Mensaje("Start");
