@@ -87,7 +87,7 @@ public class OperacionManager : MonoBehaviour
         //Indica el error
         else
         {
-            audioManager.playFinalizarAnimal(audioManager.error);
+            audioManager.ActivarSonido(audioManager.error);
             botones[index].GetComponent<Image>().color = Color.red;
         }
     }
@@ -144,7 +144,7 @@ public class OperacionManager : MonoBehaviour
     public IEnumerator Correcto()
     {
         // Reproduce una respuesta correcta
-        audioManager.playFinalizarAnimal(audioManager.acierto);
+        audioManager.ActivarSonido(audioManager.acierto);
         isPaused = false;
         //Desactiva los botones momentaneamente
         for (int i = 0; i < botones.Length; i++)

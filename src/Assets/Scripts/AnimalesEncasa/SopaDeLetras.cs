@@ -153,7 +153,7 @@ public class SopaDeLetras : MonoBehaviour
         //Indica el error y borra la seleccion
         if (!enLinea || !empieza)
         {
-            audioManager.playFinalizarAnimal(audioManager.error);
+            audioManager.ActivarSonido(audioManager.error);
             foreach (LetraCelda seleccionada in seleccion)
             {
                 seleccionada.GetComponent<Image>().color = celdasEncontradas.Contains(seleccionada) ? Color.green : Color.white;
@@ -176,7 +176,7 @@ public class SopaDeLetras : MonoBehaviour
             }
             seleccion.Clear();
             puntuacion.text = (int.Parse(puntuacion.text) + 1).ToString();
-            audioManager.playFinalizarAnimal(audioManager.acierto);
+            audioManager.ActivarSonido(audioManager.acierto);
 
             //Si se han encontrado todas muestra el panel de victoria
             if (encontradas.Count == palabras.Length)

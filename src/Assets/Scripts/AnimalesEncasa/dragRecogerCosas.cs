@@ -155,11 +155,11 @@ public class dragRecogerCosas : MonoBehaviour
 
         if(puntos < 0) 
         {
-            audioManager.playFinalizarAnimal(audioManager.error);
+            audioManager.ActivarSonido(audioManager.error);
         }
         else
         {
-            audioManager.playFinalizarAnimal(audioManager.acierto);
+            audioManager.ActivarSonido(audioManager.acierto);
         }
         
     }

@@ -48,7 +48,7 @@ public class AudioManager : MonoBehaviour
     }
 
     //Activa el sonido del clip recibido
-    public void playFinalizarAnimal(AudioClip audio)
+    public void ActivarSonido(AudioClip audio)
     {
         sonidos.PlayOneShot(audio);
     }

@@ -131,11 +131,11 @@ public class PuntuacionSimon : MonoBehaviour
             if (i == 3)
             {
                 //El ultimo sonido del contador es de crash para informar que el contador ha terminado
-                audioManager.playFinalizarAnimal(audioManager.crash);
+                audioManager.ActivarSonido(audioManager.crash);
             }
             else
             {
-                audioManager.playFinalizarAnimal(audioManager.contador);
+                audioManager.ActivarSonido(audioManager.contador);
             }
             yield return new WaitForSeconds(1);
         }
@@ -188,7 +188,7 @@ public class PuntuacionSimon : MonoBehaviour
         if (patrones[actualIndex].name == name)
         {
             //Añade el sonido de acierto
-            audioManager.playFinalizarAnimal(audioManager.acierto);
+            audioManager.ActivarSonido(audioManager.acierto);
             actualIndex++;
 
             // Si se completan todos los patrones actuales, genera nuevos colores.
@@ -248,7 +248,7 @@ public class PuntuacionSimon : MonoBehaviour
         else
         {
             //Añade el sonido de error
-            audioManager.playFinalizarAnimal(audioManager.error);
+            audioManager.ActivarSonido(audioManager.error);
 
             //En caso del modo vidas
             if (isVida)
@@ -368,7 +368,7 @@ public class PuntuacionSimon : MonoBehaviour
             }
 
             //Reproduce el sonido de inicio 
-            audioManager.playFinalizarAnimal(audioManager.inicio);
+            audioManager.ActivarSonido(audioManager.inicio);
             patrones[i].GetComponent<pulsado>().Iluminar();
             yield return new WaitForSeconds(timing);
         }
