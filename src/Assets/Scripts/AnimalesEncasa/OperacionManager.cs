@@ -27,7 +27,7 @@ public class OperacionManager : MonoBehaviour
     Text puntu;
 
     // Variable para controlar el estado de pausa del juego.
-    private bool isPaused = true;
+    private bool isContando = true;
 
     // Audio manager para la gestión de sonidos.
     private AudioManager audioManager;
@@ -145,7 +145,7 @@ public class OperacionManager : MonoBehaviour
     {
         // Reproduce una respuesta correcta
         audioManager.ActivarSonido(audioManager.acierto);
-        isPaused = false;
+        isContando = false;
         //Desactiva los botones momentaneamente
         for (int i = 0; i < botones.Length; i++)
         {
@@ -167,7 +167,7 @@ public class OperacionManager : MonoBehaviour
 
         //Reinicia el panel de resultado
         resultado.text = "0";
-        isPaused = true;
+        isContando = true;
 
         //Activa los botones
         for (int i = 0; i < botones.Length; i++)
@@ -187,7 +187,7 @@ public class OperacionManager : MonoBehaviour
         while (timeRemaining > 0)
         {
             //Si no esta activada la corutina de corrección
-            if (isPaused)
+            if (isContando)
             {
                 timeRemaining -= Time.deltaTime;
 

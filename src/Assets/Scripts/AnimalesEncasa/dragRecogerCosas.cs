@@ -31,7 +31,7 @@ public class dragRecogerCosas : MonoBehaviour
 
     //Otras variables
     private generarPuntos generar;
-    private bool isPaused = true;
+    private bool isContando = true;
     private bool terminar;
 
     //Panel de victoria
@@ -134,7 +134,7 @@ public class dragRecogerCosas : MonoBehaviour
                     if(textoVidas.text.Equals("0"))
                     {
                         terminar = true;
-                        isPaused = false;
+                        isContando = false;
                     }
                 }
                 else
@@ -214,7 +214,7 @@ public class dragRecogerCosas : MonoBehaviour
         while (timeRemaining > 0)
         {
 
-            if (!isPaused)
+            if (!isContando)
             {
                 break;
             }
