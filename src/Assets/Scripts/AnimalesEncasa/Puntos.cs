@@ -68,8 +68,8 @@ public class Puntos : MonoBehaviour
                     }
 
                     // Movimiento 
-                    float moveX1 = (moveX) ? +delado : -delado;
-                    gameObject.transform.Translate((moveX1 * Time.deltaTime), moveY, 0);
+                    float moveXLado = (moveX) ? +delado : -delado;
+                    gameObject.transform.Translate((moveXLado * Time.deltaTime), moveY, 0);
                     break;
 
                 //Movimiento en forma de circulo
@@ -87,22 +87,22 @@ public class Puntos : MonoBehaviour
 
                 //Movimiento de parabola a abajo
                 case 3:
-                    float moveYPa = -Mathf.Abs(Mathf.Sin(Time.time * 10) * 8 * Time.deltaTime);
-                    gameObject.transform.Translate(0, moveY + moveYPa, 0);
+                    float moveYParabola = -Mathf.Abs(Mathf.Sin(Time.time * 10) * 8 * Time.deltaTime);
+                    gameObject.transform.Translate(0, moveY + moveYParabola, 0);
                     break;
 
                 //Movimiento de izquierda a derecha en disminucion de altura
                 case 4:
-                    float moveXe = Random.Range(-20f, 20f) * Time.deltaTime;
-                    float moveYo = -Mathf.Abs(Random.Range(1.0f, 1.3f) * moveY);
-                    gameObject.transform.Translate((moveXe), moveYo, 0);
+                    float moveXAleatorio = Random.Range(-20f, 20f) * Time.deltaTime;
+                    float moveYAleatorio = -Mathf.Abs(Random.Range(1.0f, 1.3f) * moveY);
+                    gameObject.transform.Translate((moveXAleatorio), moveYAleatorio, 0);
                     break;
 
                 //Movimiento del eje x en forma de onda
                 case 5:
                     speed = speed + (-10f * Time.deltaTime);
-                    float Xz = Mathf.Sin(Time.time * 5) * 2 * Time.deltaTime;
-                    gameObject.transform.Translate((Xz), moveY, 0);
+                    float moveXOnda = Mathf.Sin(Time.time * 5) * 2 * Time.deltaTime;
+                    gameObject.transform.Translate((moveXOnda), moveY, 0);
                     break;
             }
         }
