@@ -57,7 +57,7 @@ public class OperacionManager : MonoBehaviour
                            
             // Clausura para que diferentes botones sean diferenciables
             botones[i].onClick.AddListener(() => AlPulsarBoton(index));
-            botones[i].GetComponentInChildren<Text>().text = 5.ToString();
+            botones[i].GetComponentInChildren<Text>().text = "5";
         }
 
         // Genera un ejercicio.
